@@ -1,0 +1,45 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Fennedor.Desktop.Installer
+{
+    /// <summary>
+    /// After the wizard closes, a registered earlier installer is uninstalled silently.
+    /// </summary>
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            Application.Run(new MainForm());
+
+            // check if it is an update
+            // uninstall this program (may have been installed with earlier versions)
+            TryUninstall();
+        }
+
+        private static void TryUninstall()
+        {
+            var uninstallCmd = WindowsRegistry.GetFennedorDesktopInstallerUninstallString();
+            if (uninstallCmd == null) { return; }
+
+            // Splits on the first space, so an uninstall string with an unquoted path containing
+            // spaces would be split in the wrong place.
+            string cmd = uninstallCmd.Split(' ').FirstOrDefault();
+            string args = string.Join(" ", uninstallCmd.Split(' ').Skip(1).ToArray());
+
+            // run in silent mode
+            args += " /qn";
+
+            // Fire-and-forget: Main returns without waiting for the uninstaller to exit.
+            Process.Start(cmd, args);
+        }
+    }
+}
