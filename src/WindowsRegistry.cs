@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Microsoft.Win32;
 
@@ -73,7 +74,7 @@ public static class WindowsRegistry
 
         using (RegistryKey key = Registry.LocalMachine.OpenSubKey(uninstallKey)!)
         {
-            return key.GetSubKeyNames().FirstOrDefault(name => name.StartsWith(findStr));
+            return key.GetSubKeyNames().FirstOrDefault(name => name.StartsWith(findStr, StringComparison.OrdinalIgnoreCase));
         }
     }
 }

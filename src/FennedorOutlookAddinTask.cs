@@ -1,0 +1,9 @@
+namespace Fennedor.Desktop.Installer;
+
+public enum FennedorOutlookAddinTask
+{
+    None,
+    Install,
+    Update,
+    Uninstall
+}

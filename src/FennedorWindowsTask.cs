@@ -1,0 +1,7 @@
+namespace Fennedor.Desktop.Installer;
+
+public enum FennedorWindowsTask
+{
+    None,
+    Uninstall
+}
