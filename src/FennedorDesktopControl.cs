@@ -9,7 +9,7 @@ namespace Fennedor.Desktop.Installer;
 
 public class FennedorDesktopControl : UserControl
 {
-    private readonly string _baseUrl = $"https://cdn.vendor.example/releases/fennedor-desktop";
+    private readonly string _baseUrl = $"{Properties.Settings.Default.ReleaseServerUrl}/fennedor-desktop";
 
     private InstallerInfo? _installerInfo;
     private string? _setupFileName;

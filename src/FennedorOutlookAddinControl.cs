@@ -21,7 +21,7 @@ public class FennedorOutlookAddinControl : UserControl
         OutlookAddinTaskChanged?.Invoke(this, EventArgs.Empty);
     }
 
-    private readonly string _baseUrl = $"https://cdn.vendor.example/releases/fennedor-outlook-addin";
+    private readonly string _baseUrl = $"{Properties.Settings.Default.ReleaseServerUrl}/fennedor-outlook-addin";
 
     private InstallerInfo? _installerInfo;
     private string? _setupFileName;

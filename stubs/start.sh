@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Start script: runs the wizard under Mono with a stand-in Windows kept in a fresh temp folder:
-# Mono's registry (MONO_REGISTRY_PATH), LocalApplicationData (XDG_DATA_HOME) and the temp folder (TMPDIR).
+# Mono's registry (MONO_REGISTRY_PATH), LocalApplicationData (XDG_DATA_HOME) and the temp folder (TMPDIR),
+# and with a stand-in release server on 127.0.0.1 that serves stubs/releases and the stand-in setups.
 # Usage: stubs/start.sh [addin] [windows] [installer]
 #   registers the FENNEDOR Outlook Addin, FENNEDOR for Windows and an earlier FENNEDOR Desktop Installer
 #   under the Uninstall key, each with an uninstall string naming the stand-in for MsiExec.exe.
@@ -30,5 +31,18 @@ for product in "$@"; do
     esac
 done
 
+# the release server: each product's installer.json, and the stand-in under the setup name it gives
+cp -r "$root/stubs/releases" "$windows/releases"
+for info in "$windows"/releases/*/installer.json; do
+    cp "$standin" "$(dirname "$info")/$(python3 -c 'import json, sys; print(json.load(open(sys.argv[1]))["SetupFileName"])' "$info")"
+done
+port=$(python3 -c 'import socket; s = socket.socket(); s.bind(("127.0.0.1", 0)); print(s.getsockname()[1])')
+python3 -m http.server --bind 127.0.0.1 "$port" --directory "$windows/releases" > "$windows/releases.log" 2>&1 &
+trap "kill $!" EXIT
+
+# the program, with its release server setting pointed at that server
+cp -r "$root/src/bin/Debug/net48" "$windows/program"
+sed -i "s|https://cdn.vendor.example/releases|http://127.0.0.1:$port|" "$windows/program/Fennedor.Desktop.Installer.exe.config"
+
 echo "stand-in Windows: $windows"
-mono "$root/src/bin/Debug/net48/Fennedor.Desktop.Installer.exe"
+mono "$windows/program/Fennedor.Desktop.Installer.exe"

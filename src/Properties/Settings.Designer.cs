@@ -16,5 +16,16 @@ namespace Fennedor.Desktop.Installer.Properties
                 return defaultInstance;
             }
         }
+
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://cdn.vendor.example/releases")]
+        public string ReleaseServerUrl
+        {
+            get
+            {
+                return ((string)(this["ReleaseServerUrl"]));
+            }
+        }
     }
 }

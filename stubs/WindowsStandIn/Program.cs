@@ -11,7 +11,7 @@ static class Program
 {
     const string UninstallKey = @"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall";
 
-    // Windows Installer's exit code for a product that is not registered
+    // Windows Installer's exit code for a product that is not registered (a caller here gets its low 8 bits, 69)
     const int UnknownProduct = 1605;
 
     static int Main(string[] args)

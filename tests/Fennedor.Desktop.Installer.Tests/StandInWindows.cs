@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Fennedor.Desktop.Installer;
 using Microsoft.Win32;
@@ -15,6 +16,8 @@ static class StandInWindows
     const string UninstallKey = @"SOFTWARE\WOW6432Node\Microsoft\Windows\CurrentVersion\Uninstall\";
 
     public static readonly string Root = Path.Combine(Path.GetTempPath(), "fennedor-tests-" + Guid.NewGuid().ToString("N"));
+
+    public static readonly string StandIn = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WindowsStandIn.exe");
 
     static StandInWindows()
     {
@@ -44,7 +47,7 @@ static class StandInWindows
         using (var key = Registry.LocalMachine.CreateSubKey(UninstallKey + name))
         {
             key.SetValue("DisplayVersion", version);
-            key.SetValue("UninstallString", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "WindowsStandIn.exe") + " /X" + (uninstallGuid ?? name));
+            key.SetValue("UninstallString", StandIn + " /X" + (uninstallGuid ?? name));
         }
         return name;
     }
@@ -62,9 +65,19 @@ static class StandInWindows
         return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
     }
 
-    public static object Call(object target, string name)
+    public static object Call(object target, string name, Type type = null)
     {
-        return target.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).Invoke(target, null);
+        return (type ?? target.GetType()).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).Invoke(target, null);
+    }
+
+    /// <summary>
+    /// Runs the wizard's current step as its Next button does; gives the error it shows, or null.
+    /// </summary>
+    public static Exception ExecuteCurrentStep(MainForm form)
+    {
+        var task = (Task)Call(form, "ExecuteCurrentStep");
+        Pump(() => task.IsCompleted);
+        return task.Exception?.InnerException;
     }
 
     /// <summary>
