@@ -52,9 +52,8 @@ namespace Fennedor.Desktop.Installer
 
         public static void SetLanguage(CultureInfo cultureInfo)
         {
-            // Compares by reference, so only instances taken from SupportedCultures pass; any
-            // other CultureInfo, even an equal "en", falls through to the OS culture.
-            if (SupportedCultures.Any(ci => ci == cultureInfo))
+            // Compares by value, so an equal CultureInfo such as a new "de" is supported too.
+            if (SupportedCultures.Any(ci => ci.Equals(cultureInfo)))
             {
                 CurrentCultureInfo = cultureInfo;
             }

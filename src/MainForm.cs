@@ -85,9 +85,8 @@ namespace Fennedor.Desktop.Installer
                 }
             }
 
-            // This also runs after a confirmed cancel, because the checkbox is checked unless the
-            // user changed it.
-            if (finishedControl.StartApplication)
+            // Only a close from the finished page starts the application, unless the user unticked it.
+            if (_currentStep == InstallerSteps.Finished && finishedControl.StartApplication)
             {
                 StartApplication();
             }
