@@ -41,7 +41,7 @@ static class StandInWindows
         }
     }
 
-    public static string Register(string guid, string version, string uninstallGuid = null)
+    public static void Register(string guid, string version, string uninstallGuid = null)
     {
         string name = guid.Substring(0, 14) + Guid.NewGuid().ToString("B").Substring(14).ToUpperInvariant();
         using (var key = Registry.LocalMachine.CreateSubKey(UninstallKey + name))
@@ -49,7 +49,6 @@ static class StandInWindows
             key.SetValue("DisplayVersion", version);
             key.SetValue("UninstallString", StandIn + " /X" + (uninstallGuid ?? name));
         }
-        return name;
     }
 
     public static MainForm ShowWizard()

@@ -1,6 +1,5 @@
-using System;
+using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Windows.Forms;
 using Fennedor.Desktop.Installer;
 using Xunit;
@@ -50,14 +49,12 @@ public class WizardTests
         }
         using (var form = StandInWindows.ShowWizard())
         {
-            var seen = pages.Select((page, i) =>
+            var seen = new List<InstallerSteps> { StandInWindows.Field<InstallerSteps>(form, "_currentStep") };
+            for (int i = 1; i < pages.Length; i++)
             {
-                if (i > 0)
-                {
-                    StandInWindows.Call(form, "PrepareNextStep");
-                }
-                return StandInWindows.Field<InstallerSteps>(form, "_currentStep");
-            });
+                StandInWindows.Call(form, "PrepareNextStep");
+                seen.Add(StandInWindows.Field<InstallerSteps>(form, "_currentStep"));
+            }
             Assert.Equal(pages, seen.ToArray());
         }
     }
