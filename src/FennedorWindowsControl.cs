@@ -47,8 +47,10 @@ public class FennedorWindowsControl : UserControl
     public Task<int> Uninstall()
     {
         string? uninstallString = WindowsRegistry.GetFennedorWindowsUninstallString();
-        string? exeFileName = uninstallString!.Split(' ').FirstOrDefault();
-        string parameter = String.Join(" ", uninstallString!.Split(' ').Skip(1).ToArray());
+        // A quoted program path may hold spaces: it ends at its closing quote.
+        char separator = uninstallString!.StartsWith("\"") ? '"' : ' ';
+        string? exeFileName = uninstallString.TrimStart('"').Split(separator).FirstOrDefault();
+        string parameter = String.Join(separator.ToString(), uninstallString.TrimStart('"').Split(separator).Skip(1).ToArray()).Trim();
 
         return Task.Run(() =>
         {

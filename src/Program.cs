@@ -30,10 +30,11 @@ namespace Fennedor.Desktop.Installer
             var uninstallCmd = WindowsRegistry.GetFennedorDesktopInstallerUninstallString();
             if (uninstallCmd == null) { return; }
 
-            // Splits on the first space, so an uninstall string with an unquoted path containing
-            // spaces would be split in the wrong place.
-            string cmd = uninstallCmd.Split(' ').FirstOrDefault();
-            string args = string.Join(" ", uninstallCmd.Split(' ').Skip(1).ToArray());
+            // Splits after a quoted path, else on the first space, so an uninstall string with an
+            // unquoted path containing spaces would be split in the wrong place.
+            char separator = uninstallCmd.StartsWith("\"") ? '"' : ' ';
+            string cmd = uninstallCmd.TrimStart('"').Split(separator).FirstOrDefault();
+            string args = string.Join(separator.ToString(), uninstallCmd.TrimStart('"').Split(separator).Skip(1).ToArray()).Trim();
 
             // run in silent mode
             args += " /qn";

@@ -41,13 +41,25 @@ static class StandInWindows
         }
     }
 
-    public static void Register(string guid, string version, string uninstallGuid = null)
+    /// <summary>
+    /// The uninstall string names the stand-in by its path, or, quoted, by a copy of it under a
+    /// folder whose name holds a space, as under the program files folder.
+    /// </summary>
+    public static void Register(string guid, string version, string uninstallGuid = null, bool quoted = false)
     {
         string name = guid.Substring(0, 14) + Guid.NewGuid().ToString("B").Substring(14).ToUpperInvariant();
+        string program = StandIn;
+        if (quoted)
+        {
+            program = Path.Combine(Root, "Program Files", "FENNEDOR", "uninstall.exe");
+            Directory.CreateDirectory(Path.GetDirectoryName(program));
+            File.Copy(StandIn, program, true);
+            program = "\"" + program + "\"";
+        }
         using (var key = Registry.LocalMachine.CreateSubKey(UninstallKey + name))
         {
             key.SetValue("DisplayVersion", version);
-            key.SetValue("UninstallString", StandIn + " /X" + (uninstallGuid ?? name));
+            key.SetValue("UninstallString", program + " /X" + (uninstallGuid ?? name));
         }
     }
 

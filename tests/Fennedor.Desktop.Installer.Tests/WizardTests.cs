@@ -82,10 +82,12 @@ public class WizardTests
         }
     }
 
-    [Fact]
-    public void AddinPageUpdatesOrUninstallsByItsCheckbox()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void AddinPageUpdatesOrUninstallsByItsCheckbox(bool quotedUninstaller)
     {
-        StandInWindows.Register(AddinGuid, "2.4.0");
+        StandInWindows.Register(AddinGuid, "2.4.0", quoted: quotedUninstaller);
         using (new ReleaseServer().WithSetup("fennedor-outlook-addin", "fennedor-outlook-addin-setup.exe"))
         using (var form = StandInWindows.ShowWizard())
         {
@@ -106,10 +108,12 @@ public class WizardTests
         }
     }
 
-    [Fact]
-    public void WindowsPageUninstallsFennedorForWindows()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void WindowsPageUninstallsFennedorForWindows(bool quotedUninstaller)
     {
-        StandInWindows.Register(WindowsGuid, "3.2.1");
+        StandInWindows.Register(WindowsGuid, "3.2.1", quoted: quotedUninstaller);
         using (var form = StandInWindows.ShowWizard())
         {
             StandInWindows.Call(form, "PrepareNextStep");
@@ -132,10 +136,12 @@ public class WizardTests
         }
     }
 
-    [Fact]
-    public void AnEarlierInstallerIsUninstalledAfterTheWizard()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void AnEarlierInstallerIsUninstalledAfterTheWizard(bool quotedUninstaller)
     {
-        StandInWindows.Register(InstallerGuid, "1.0.0");
+        StandInWindows.Register(InstallerGuid, "1.0.0", quoted: quotedUninstaller);
         StandInWindows.Call(null, "TryUninstall", typeof(MainForm).Assembly.GetType("Fennedor.Desktop.Installer.Program"));
         StandInWindows.Pump(() => WindowsRegistry.GetFennedorDesktopInstallerVersion() == null);
     }
