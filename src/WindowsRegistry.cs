@@ -72,9 +72,9 @@ public static class WindowsRegistry
     {
         string findStr = guid.Substring(0, 14);
 
-        using (RegistryKey key = Registry.LocalMachine.OpenSubKey(uninstallKey)!)
+        using (RegistryKey? key = Registry.LocalMachine.OpenSubKey(uninstallKey))
         {
-            return key.GetSubKeyNames().FirstOrDefault(name => name.StartsWith(findStr, StringComparison.OrdinalIgnoreCase));
+            return key?.GetSubKeyNames().FirstOrDefault(name => name.StartsWith(findStr, StringComparison.OrdinalIgnoreCase));
         }
     }
 }
