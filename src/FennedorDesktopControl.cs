@@ -61,7 +61,7 @@ public class FennedorDesktopControl : UserControl
 
         int exitCode = await Task.Run(() =>
         {
-            Process proc = System.Diagnostics.Process.Start(_setupFileName, "/S")!;
+            using Process proc = System.Diagnostics.Process.Start(_setupFileName, "/S")!;
             proc.WaitForExit();
             return proc.ExitCode;
         });

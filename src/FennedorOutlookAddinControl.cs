@@ -113,7 +113,7 @@ public class FennedorOutlookAddinControl : UserControl
 
         int exitCode = await Task.Run(() =>
         {
-            Process proc = System.Diagnostics.Process.Start(_setupFileName)!;
+            using Process proc = System.Diagnostics.Process.Start(_setupFileName)!;
             proc.WaitForExit();
             return proc.ExitCode;
         });
@@ -133,7 +133,7 @@ public class FennedorOutlookAddinControl : UserControl
 
         return Task.Run(() =>
         {
-            Process proc = System.Diagnostics.Process.Start(exeFileName!, parameter)!;
+            using Process proc = System.Diagnostics.Process.Start(exeFileName!, parameter)!;
             proc.WaitForExit();
             return proc.ExitCode;
         });

@@ -54,7 +54,7 @@ public class FennedorWindowsControl : UserControl
 
         return Task.Run(() =>
         {
-            Process proc = System.Diagnostics.Process.Start(exeFileName!, parameter)!;
+            using Process proc = System.Diagnostics.Process.Start(exeFileName!, parameter)!;
             proc.WaitForExit();
             return proc.ExitCode;
         });
