@@ -95,7 +95,7 @@ public class FennedorDesktopControl : UserControl
             return;
         }
 
-        double downloadPercentage = (double)bytesRead * 1 / ((double)totalBytes * 1) * 100;
+        double downloadPercentage = (double)bytesRead / totalBytes * 100;
 
         this.Invoke(() =>
         {

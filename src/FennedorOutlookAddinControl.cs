@@ -163,7 +163,7 @@ public class FennedorOutlookAddinControl : UserControl
             return;
         }
 
-        double downloadPercentage = (double)bytesRead * 1 / ((double)totalBytes * 1) * 100;
+        double downloadPercentage = (double)bytesRead / totalBytes * 100;
 
         this.Invoke(() =>
         {
