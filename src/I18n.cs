@@ -98,9 +98,7 @@ namespace Fennedor.Desktop.Installer
         /// </summary>
         public static string GetTextFormat(string resourceId, params object[] args)
         {
-            string format = GetText(resourceId);
-            string result = string.Format(format, args);
-            return result;
+            return string.Format(GetText(resourceId), args);
         }
 
         /// <summary>

@@ -16,8 +16,7 @@ namespace Fennedor.Desktop.Installer
 
         static HttpClient GetHttpClient()
         {
-            var client = new HttpClient();
-            return client;
+            return new HttpClient();
         }
 
         public static async Task<InstallerInfo> GetInstallerInfo(string url)
@@ -25,8 +24,7 @@ namespace Fennedor.Desktop.Installer
             using (var client = GetHttpClient())
             {
                 // Throws on a non-success status or invalid JSON instead of returning null.
-                var info = await client.GetFromJsonAsync<InstallerInfo>(url);
-                return info;
+                return await client.GetFromJsonAsync<InstallerInfo>(url);
             }
         }
 
