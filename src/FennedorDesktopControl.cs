@@ -29,7 +29,7 @@ public class FennedorDesktopControl : UserControl
 
     private void linkLabelFennedorDesktop_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
-        System.Diagnostics.Process.Start("https://my.vendor.example/res/129");
+        Process.Start("https://my.vendor.example/res/129");
     }
 
     public async Task DownloadSetup()
@@ -37,12 +37,12 @@ public class FennedorDesktopControl : UserControl
         try
         {
             ShowProgress("Loading setup info ...");
-            _installerInfo = await InstallerHttpClient.GetInstallerInfo(_baseUrl + $"/installer.json");
+            _installerInfo = await InstallerHttpClient.GetInstallerInfo(_baseUrl + "/installer.json");
 
             string installerUrl = _baseUrl + $"/{_installerInfo.SetupFileName}";
 
             ShowProgress("Downloading FENNEDOR Desktop setup ...");
-            _setupFileName = System.IO.Path.Combine(Path.GetTempPath(), Path.GetFileName(_installerInfo.SetupFileName));
+            _setupFileName = Path.Combine(Path.GetTempPath(), Path.GetFileName(_installerInfo.SetupFileName));
 
             using (FileStream fs = File.Create(_setupFileName))
             {
@@ -61,7 +61,7 @@ public class FennedorDesktopControl : UserControl
 
         int exitCode = await Task.Run(() =>
         {
-            using Process proc = System.Diagnostics.Process.Start(_setupFileName, "/S")!;
+            using Process proc = Process.Start(_setupFileName, "/S")!;
             proc.WaitForExit();
             return proc.ExitCode;
         });

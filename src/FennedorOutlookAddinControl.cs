@@ -89,12 +89,12 @@ public class FennedorOutlookAddinControl : UserControl
         try
         {
             ShowProgress("Loading setup info ...");
-            _installerInfo = await InstallerHttpClient.GetInstallerInfo(_baseUrl + $"/installer.json");
+            _installerInfo = await InstallerHttpClient.GetInstallerInfo(_baseUrl + "/installer.json");
 
             string installerUrl = _baseUrl + $"/{_installerInfo.SetupFileName}";
 
             ShowProgress("Downloading FENNEDOR Outlook Addin setup ...");
-            _setupFileName = System.IO.Path.Combine(Path.GetTempPath(), Path.GetFileName(_installerInfo.SetupFileName));
+            _setupFileName = Path.Combine(Path.GetTempPath(), Path.GetFileName(_installerInfo.SetupFileName));
 
             using (FileStream fs = File.Create(_setupFileName))
             {
@@ -113,7 +113,7 @@ public class FennedorOutlookAddinControl : UserControl
 
         int exitCode = await Task.Run(() =>
         {
-            using Process proc = System.Diagnostics.Process.Start(_setupFileName)!;
+            using Process proc = Process.Start(_setupFileName)!;
             proc.WaitForExit();
             return proc.ExitCode;
         });
@@ -133,7 +133,7 @@ public class FennedorOutlookAddinControl : UserControl
 
         return Task.Run(() =>
         {
-            using Process proc = System.Diagnostics.Process.Start(exeFileName!, parameter)!;
+            using Process proc = Process.Start(exeFileName!, parameter)!;
             proc.WaitForExit();
             return proc.ExitCode;
         });

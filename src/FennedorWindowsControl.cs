@@ -41,7 +41,7 @@ public class FennedorWindowsControl : UserControl
         string? version = WindowsRegistry.GetFennedorWindowsVersion();
         _isInstalled = !String.IsNullOrEmpty(version);
 
-        labelWindowsVersion.Text = _isInstalled ? $"Installed version " + version : "Not installed";
+        labelWindowsVersion.Text = _isInstalled ? "Installed version " + version : "Not installed";
     }
 
     public Task<int> Uninstall()
@@ -54,7 +54,7 @@ public class FennedorWindowsControl : UserControl
 
         return Task.Run(() =>
         {
-            using Process proc = System.Diagnostics.Process.Start(exeFileName!, parameter)!;
+            using Process proc = Process.Start(exeFileName!, parameter)!;
             proc.WaitForExit();
             return proc.ExitCode;
         });

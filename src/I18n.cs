@@ -33,7 +33,7 @@ namespace Fennedor.Desktop.Installer
         /// needed.
         /// </summary>
         static readonly Lazy<ResourceManager> resmgr = new Lazy<ResourceManager>(() =>
-            new System.Resources.ResourceManager(ResourceBaseName, typeof(I18n).GetTypeInfo().Assembly));
+            new ResourceManager(ResourceBaseName, typeof(I18n).GetTypeInfo().Assembly));
 
         /// <summary>
         /// Matches on the two-letter code, e.g. "de" selects German; an unknown code falls back to
